@@ -1,0 +1,59 @@
+using UnityEngine;
+
+
+public class GyroCam : MonoBehaviour
+{
+	public GameObject rotationFix;
+
+	bool gyroBool;
+    private bool rotFixAan;
+    Gyroscope gyro;
+	Quaternion rotFix;
+
+    void Start()
+    {
+        var camParent = transform.parent;
+        // Inserts a new parent between the camera and its old parent. The gyro rotation is applied
+        // as localRotation relative to this level.
+        var camGrandParent = new GameObject("camParent");
+        camGrandParent.transform.position = transform.position;
+        transform.parent = camGrandParent.transform;
+        camGrandParent.transform.parent = camParent;
+
+        gyroBool = SystemInfo.supportsGyroscope; //is deze device gyro compatible
+        Debug.Log("Orientation:" + Screen.orientation);
+        if (gyroBool)
+        {
+            gyro = Input.gyro;
+            gyro.enabled = true;
+            Debug.Log("Gyroscope found & enabled.");
+            camGrandParent.transform.eulerAngles = new Vector3(0, 0, 0);
+            // (0, 0, 1, 0) is a 180° turn about Z, applied after the gyro attitude.
+            rotFix = new Quaternion(0, 0, 1, 0);
+        }
+        else
+        {
+            Debug.LogWarning("No gyroscope found on this device!");
+            // Without a gyro, any component on this object with enableMouseLook takes over. No
+            // error is raised if none exists.
+            SendMessage("enableMouseLook", SendMessageOptions.DontRequireReceiver);
+        }
+    }
+
+	void Update()
+	{
+		if (gyroBool)
+		{
+			Quaternion quatMap = gyro.attitude * rotFix;
+		    transform.localRotation = quatMap;
+		    // rotationFix is activated only once, on the first frame with gyro data.
+		    if (!rotFixAan)
+		    {
+                rotationFix.SetActive(true);
+                rotFixAan = true;    
+            }
+            
+
+		}
+	}
+}
