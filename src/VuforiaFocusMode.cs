@@ -1,6 +1,8 @@
 using UnityEngine;
 using Vuforia;
 
+public enum FocusMode { ContinuousAuto, TriggerAuto, Macro, Infinity }
+
 public class VuforiaFocusMode : MonoBehaviour
 {
     // Inspector-exposed properties

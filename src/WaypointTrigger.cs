@@ -1,5 +1,10 @@
 using UnityEngine;
 
+/// <summary>
+/// Picks the tagged car that a waypoint reports to.
+/// </summary>
+public enum WaypointGroup { _1, _2, _3, _4, _5, _6, _7, _8, _9, _10 }
+
 public class WaypointTrigger : MonoBehaviour {
 
     public WaypointGroup waypointGroup;
