@@ -252,7 +252,7 @@ namespace UnityEngine
         public ContextMenuAttribute(string itemName) { }
     }
 
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+    public enum SendMessageOptions { DontRequireReceiver }
 
     public enum KeyCode { None, Space }
 
