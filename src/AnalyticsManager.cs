@@ -19,9 +19,8 @@ public class AnalyticsManager : MonoBehaviour {
 		customEventName = customEventName.Replace(" ", "_");
 		customEventName = customEventName.Replace("-", "_");
 
-		// "Level Up,3" logs Level_Up with parameters "3"; with no comma, IndexOf gives -1, so all
-		// text becomes parameters.
-		string parameterList = parameterString.Substring(parameterString.IndexOf(',') + 1);
+		// "Level Up,3" logs Level_Up with parameters "3"; with no comma, the parameters are empty.
+		string parameterList = splitString.Length > 1 ? parameterString.Substring(parameterString.IndexOf(',') + 1) : "";
 		FirebaseAnalytics.LogEvent(customEventName, "parameters", parameterList);
 	}
 }

@@ -72,7 +72,6 @@ public class AnimateObject : MonoBehaviour
     /// </summary>
     public void Awake()
     {
-        ShowDebugMessages = false;
         if (animationClip)
         {
            _duration = animationClip.length;
@@ -392,7 +391,10 @@ public class AnimateObject : MonoBehaviour
         /*
          * Set animation progress value for checking.
          */
-        animationProgress = (Vector3.Distance(originPosition, targetObject.transform.localPosition) / Vector3.Distance(originPosition, originPosition + localPositionOffset));
+        // Position, scale and rotation share one time, so their summed distances from the origin
+        // give the progress even when one offset is zero.
+        animationProgress = (Vector3.Distance(originPosition, targetObject.transform.localPosition) + Vector3.Distance(originScale, targetObject.transform.localScale) + Quaternion.Angle(originRotation, targetObject.transform.localRotation))
+            / (Vector3.Distance(originPosition, originPosition + localPositionOffset) + Vector3.Distance(originScale, originScale + localScaleOffset) + Quaternion.Angle(originRotation, Quaternion.Euler(originRotation.eulerAngles + localRotationOffset)));
 
         // Recomputed every step, so a change to fps takes effect mid-animation.
         milliSeconds = 1f / fps;
@@ -452,7 +454,7 @@ public class AnimateObject : MonoBehaviour
         /*
         * Sample the animation clip at the current time.
         */
-        animationClip.SampleAnimation(gameObject, time);
+        animationClip.SampleAnimation(targetObject, time);
         // For clips, progress equals the sampled time.
         animationProgress = time;
 

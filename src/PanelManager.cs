@@ -21,12 +21,16 @@ public class PanelManager : MonoBehaviour
 
     void Start()
     {
-        // On first activation OnEnable runs before Start, so the panel it shows uses the default
-        // index 0.
-        currentPanelIndex = 0;
         if(panels.Length == 0)
         {
             Debug.LogErrorFormat(this, "No panels in \"{0}\"!", name);
+        }
+        // On first activation OnEnable runs before Start and shows panel 0, so it runs again for
+        // another starting panel.
+        if(currentPanelIndex != debugStartingPanel)
+        {
+            currentPanelIndex = debugStartingPanel;
+            OnEnable();
         }
     }
 

@@ -44,6 +44,7 @@ public class WinOrLoseChecker : MonoBehaviour {
         // Only the collider found first in the target's hierarchy triggers the end check.
         if (target.GetComponentInChildren<Collider>() == other && !hasEntered)
         {
+            hasEntered = true;
             Debug.Log("End Collision entered");
             eindMenuChecker();
         }

@@ -63,23 +63,34 @@ public class ObjectAnimationTests : SceneTest
         animate.enabled = false;
         play(5);
         Assert.Equal(0f, z, 4);
+
+        (animate.localPositionOffset, animate.localRotationOffset) = (Vector3.zero, new Vector3(0f, 90f, 0f));
+        animate.enabled = true;
+        play(2);
+        animate.enabled = false;
+        play(1);
+        Assert.Equal(22.5f, animate.transform.localRotation.eulerAngles.y, 2);
+        play(2);
+        Assert.Equal(0f, animate.transform.localRotation.eulerAngles.y, 2);
     }
 
     [Fact]
     public void ObjectAnimation_withAnimationClip()
     {
         animate.animationClip = new AnimationClip { frameRate = 4f, to = new Vector3(0f, 0f, 1f) };
+        animate.targetObject = make("Door leaf", animate.gameObject);
+        float targetZ() => animate.targetObject.transform.localPosition.z;
         play(1);
         animate.enabled = true;
         play(2);
-        Assert.Equal(0.5f, z, 4);
+        Assert.Equal(0.5f, targetZ(), 4);
         play(3);
-        Assert.Equal(1f, z, 4);
+        Assert.Equal(1f, targetZ(), 4);
         animate.enabled = false;
         play(2);
-        Assert.Equal(0.5f, z, 4);
+        Assert.Equal(0.5f, targetZ(), 4);
         play(3);
-        Assert.Equal(0f, z, 4);
+        Assert.Equal(0f, targetZ(), 4);
     }
 }
 

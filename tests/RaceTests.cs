@@ -208,6 +208,8 @@ public class FinishCheckTests : SceneTest
         for (var i = 0; i < 4; i++)
             scoreTeller.scoreIncrease();
         checker.OnTriggerEnter(carCollider);
+        Assert.Equal(new[] { 2 }, shown(panelManager));
+        checker.eindMenuChecker();
         Assert.Equal(new[] { 3 }, shown(panelManager));
     }
 }
@@ -280,6 +282,6 @@ public class AnalyticsTests : SceneTest
         analytics.CustomEvent("Level Up,3");
         Assert.Contains("Analytics event: Level_Up parameters=3\n", log);
         analytics.CustomEvent("Game Over");
-        Assert.Contains("Analytics event: Game_Over parameters=Game Over\n", log);
+        Assert.Contains("Analytics event: Game_Over parameters=\n", log);
     }
 }

@@ -88,6 +88,10 @@ namespace UnityEngine
 
         private static float wrap(float radians) => (radians * 180f / MathF.PI + 360f) % 360f;
 
+        /// <summary>Degrees between two rotations.</summary>
+        public static float Angle(Quaternion a, Quaternion b) =>
+            2f * MathF.Acos(Mathf.Clamp(MathF.Abs(a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w), 0f, 1f)) * 180f / MathF.PI;
+
         public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
         {
             t = Mathf.Clamp(t, 0f, 1f);
