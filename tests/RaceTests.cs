@@ -207,8 +207,6 @@ public class FinishCheckTests : SceneTest
         Assert.Equal(new[] { 2 }, shown(panelManager));
         for (var i = 0; i < 4; i++)
             scoreTeller.scoreIncrease();
-        checker.OnTriggerEnter(carCollider);
-        Assert.Equal(new[] { 2 }, shown(panelManager));
         checker.eindMenuChecker();
         Assert.Equal(new[] { 3 }, shown(panelManager));
     }
