@@ -55,8 +55,7 @@ public class InstapScript : MonoBehaviour
             scoreTeller.scoreIncrease();
             // The event name joins the text with raceTimer.counterText.
             analyticsManager.CustomEvent("vriendje opgepikt,"+raceTimer.counterText);
-            var asd = scoreSoundFX.GetComponent<AudioSource>();
-            asd.Play();
+            scoreSoundFX.GetComponent<AudioSource>().Play();
             Destroy(gameObject);
         }
     }
