@@ -12,13 +12,13 @@ public class GyroCam : MonoBehaviour
 
     void Start()
     {
-        var camParent = transform.parent;
+        var oldParent = transform.parent;
         // Inserts a new parent between the camera and its old parent. The gyro rotation is applied
         // as localRotation relative to this level.
-        var camGrandParent = new GameObject("camParent");
-        camGrandParent.transform.position = transform.position;
-        transform.parent = camGrandParent.transform;
-        camGrandParent.transform.parent = camParent;
+        var camParent = new GameObject("camParent");
+        camParent.transform.position = transform.position;
+        transform.parent = camParent.transform;
+        camParent.transform.parent = oldParent;
 
         gyroBool = SystemInfo.supportsGyroscope; //is deze device gyro compatible
         Debug.Log("Orientation:" + Screen.orientation);
@@ -27,7 +27,7 @@ public class GyroCam : MonoBehaviour
             gyro = Input.gyro;
             gyro.enabled = true;
             Debug.Log("Gyroscope found & enabled.");
-            camGrandParent.transform.eulerAngles = new Vector3(0, 0, 0);
+            camParent.transform.eulerAngles = Vector3.zero;
             // (0, 0, 1, 0) is a 180° turn about Z, applied after the gyro attitude.
             rotFix = new Quaternion(0, 0, 1, 0);
         }
@@ -44,8 +44,7 @@ public class GyroCam : MonoBehaviour
 	{
 		if (gyroBool)
 		{
-			Quaternion quatMap = gyro.attitude * rotFix;
-		    transform.localRotation = quatMap;
+		    transform.localRotation = gyro.attitude * rotFix;
 		    // rotationFix is activated only once, on the first frame with gyro data.
 		    if (!rotFixAan)
 		    {
