@@ -5,7 +5,7 @@ public class GyroCam : MonoBehaviour
 {
 	public GameObject rotationFix;
 
-	bool gyroBool;
+	bool gyroSupported;
     private bool rotFixAan;
     Gyroscope gyro;
 	Quaternion rotFix;
@@ -20,9 +20,9 @@ public class GyroCam : MonoBehaviour
         transform.parent = camParent.transform;
         camParent.transform.parent = oldParent;
 
-        gyroBool = SystemInfo.supportsGyroscope; //is deze device gyro compatible
+        gyroSupported = SystemInfo.supportsGyroscope; //is deze device gyro compatible
         Debug.Log("Orientation:" + Screen.orientation);
-        if (gyroBool)
+        if (gyroSupported)
         {
             gyro = Input.gyro;
             gyro.enabled = true;
@@ -42,7 +42,7 @@ public class GyroCam : MonoBehaviour
 
 	void Update()
 	{
-		if (gyroBool)
+		if (gyroSupported)
 		{
 		    transform.localRotation = gyro.attitude * rotFix;
 		    // rotationFix is activated only once, on the first frame with gyro data.
