@@ -52,8 +52,7 @@ public class AnimationControl : MonoBehaviour
     /// </summary>
     public void eindMenuChecker()
     {
-        var boolean = true;
-        if (vriendEen.activeInHierarchy == boolean && vriendTwee.activeInHierarchy == boolean && vriendDrie.activeInHierarchy == boolean && vriendVier.activeInHierarchy == boolean)
+        if (vriendEen.activeInHierarchy && vriendTwee.activeInHierarchy && vriendDrie.activeInHierarchy && vriendVier.activeInHierarchy)
         {
             panelManager.navigateToPanel(3);
             gasGeven = false;
