@@ -37,7 +37,7 @@ public class AnimateObject : MonoBehaviour
     [Tooltip("Duration of the animation in seconds.")]
     public float duration = 1f;
 
-    private float milliSeconds;
+    private float secondsPerStep;
 
     private float _duration;
 
@@ -66,7 +66,7 @@ public class AnimateObject : MonoBehaviour
 
 
     /// <summary>
-    /// milliSeconds is the wait between steps, e.g. fps 60 gives about 0.0167 s. _duration keeps
+    /// secondsPerStep is the wait between steps, e.g. fps 60 gives about 0.0167 s. _duration keeps
     /// the configured length, because duration is shortened when an animation resumes midway and
     /// restored when it finishes.
     /// </summary>
@@ -75,12 +75,12 @@ public class AnimateObject : MonoBehaviour
         if (animationClip)
         {
            _duration = animationClip.length;
-            milliSeconds = (1f / animationClip.frameRate);
+            secondsPerStep = (1f / animationClip.frameRate);
         }
         else
         {
             _duration = duration;
-            milliSeconds = 1f / fps;
+            secondsPerStep = 1f / fps;
         }
         
         
@@ -397,9 +397,9 @@ public class AnimateObject : MonoBehaviour
             / (Vector3.Distance(originPosition, originPosition + localPositionOffset) + Vector3.Distance(originScale, originScale + localScaleOffset) + Quaternion.Angle(originRotation, Quaternion.Euler(originRotation.eulerAngles + localRotationOffset)));
 
         // Recomputed every step, so a change to fps takes effect mid-animation.
-        milliSeconds = 1f / fps;
+        secondsPerStep = 1f / fps;
 
-        yield return new WaitForSeconds(milliSeconds);
+        yield return new WaitForSeconds(secondsPerStep);
 
         /*
         * Repeat coroutine for animation progress.
@@ -458,7 +458,7 @@ public class AnimateObject : MonoBehaviour
         // For clips, progress equals the sampled time.
         animationProgress = time;
 
-        yield return new WaitForSeconds(milliSeconds);
+        yield return new WaitForSeconds(secondsPerStep);
 
         /*
         * Repeat sampleAnimation until the clip has reached its end.
