@@ -9,7 +9,7 @@ public class VuforiaFocusMode : MonoBehaviour
 
     public FocusMode focusMode;
 
-    // Method D: Use a Vuforia Handler
+    // Use a Vuforia Handler
 
     void Start()
     {
