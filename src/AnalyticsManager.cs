@@ -3,9 +3,6 @@ using Firebase.Analytics;
 
 public class AnalyticsManager : MonoBehaviour {
 
-	public AnalyticsManager () {
-	}
-
 	// Use this for initialization
 	void Start () {
 		FirebaseAnalytics.LogEvent("started");
