@@ -36,7 +36,7 @@ public class InstapScript : MonoBehaviour
         // the target and while the car is not moving.
         var speedValue = speed * Time.deltaTime;
         //Zorgt ervoor dat je binnen 15 afstand moet staan, en dat het alleen gebeurt wanneer de auto stil staat.
-        if (Vector3.Distance(transform.position, target.transform.position) < 15 && carController.carIsMoving == false) 
+        if (Vector3.Distance(transform.position, target.position) < 15 && carController.carIsMoving == false) 
             //Zet de objects op gelijke afstand naar elkaar toe
             transform.position = Vector3.MoveTowards(transform.position, target.position, speedValue);
     }

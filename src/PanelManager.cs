@@ -160,7 +160,7 @@ public class PanelManager : MonoBehaviour
         {
             // If no panel matches, every panel is disabled in the loop, and the current one is
             // switched back on below with both indices unchanged.
-            if (panels[i].gameObject.GetComponent<Transform>() == panel)
+            if (panels[i] == panel)
             {
                 // Navigating to the current panel makes lastPanelIndex equal to it.
                 lastPanelIndex = currentPanelIndex;
